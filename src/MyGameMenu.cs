@@ -42,6 +42,10 @@ public class MyGameMenu : MonoBehaviour {
 	public EnergyBar tachometer;
 	public EnergyBar gears;
 	
+	public RepeatButtonControl accelButton;
+	public RepeatButtonControl brakeButton;
+	public JoystickControl joystick;
+	
 	public Texture accelTexture;
 	public Texture brakeTexture;
 	
@@ -97,6 +101,8 @@ public class MyGameMenu : MonoBehaviour {
 		
 		brakeRect = new Rect(offsetAccelX,screenWidth*0.7f,size*2,size*2);
 		accelRect = new Rect(screenHeight - size*1.5f - offsetAccelX, screenWidth*0.65f, size*1.5f, size*2.5f);
+		accelButton.ControlRect = accelRect;
+		brakeButton.ControlRect = brakeRect;
 		
 		buttonStyle = new GUIStyle();
 		
