@@ -25,6 +25,9 @@ public class CarAI : CarEngine
     public override void Start()
     {
         navPoints = GameController.NavPoints;
+        // Set once, not each frame, so the brake that the Stop zone's triggers set holds until they
+        // release it; the engine takes it up only in the states below.
+        boost = 1.0f;
         base.Start();
     }
 
@@ -39,8 +42,6 @@ public class CarAI : CarEngine
             MyGameMenu.Instance.gameState == MyGameMenu.GameState.Win
         )
         {
-
-            boost = 1.0f;
 
             var localTarget = transform.InverseTransformPoint(navPoints[cnp].position);
 
