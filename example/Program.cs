@@ -7,15 +7,22 @@ using UnityEngine;
 // The host's part: registers the levels, loads level 0 and plays the commands read from standard
 // input, printing what the screen shows on `show`.
 public static class Program {
-	public static void Main() { Run(Console.In); }
+	public static void Main() {
+		Start();
+		Play(Console.In);
+	}
 
-	public static void Run(TextReader input) {
+	// Loads the garage and runs its first frame.
+	public static void Start() {
 		Engine.Reset();
 		Engine.RegisterLevel(0, Levels.Garage);
 		Engine.RegisterLevel(1, Levels.Race);
 		Engine.RegisterLevel(2, Levels.Race);
 		Engine.LoadLevel(0);
 		Engine.Frame();
+	}
+
+	public static void Play(TextReader input) {
 		string line;
 		while ((line = input.ReadLine()) != null) {
 			var words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
