@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -80,6 +81,35 @@ public class RuleTests {
 		Input.Up(0);
 		Frames(2);
 		return swipe;
+	}
+
+	[Fact]
+	public void TouchGoesToControlsBeforeTheWorldHigherPriorityFirstAndStaysWithIt() {
+		var controls = new Control[3];
+		Level(() => {
+			new GameObject("touch").AddComponent<TouchController>().Controls = new Control[0];
+			for (int i = 0; i < 3; i++) {
+				controls[i] = new GameObject("control " + i).AddComponent<Control>();
+				controls[i].ControlRect = new Rect(0, 0, 1280 / (i + 1), 720);
+			}
+		});
+		controls[0].state = Control.State.World;
+		controls[0].priority = Control.Priority.High;
+		controls[2].priority = Control.Priority.Middle;
+		Engine.Frame();
+		Input.Down(0, 100, 100);
+		Engine.Frame();
+		Input.Move(0, 1000, 100);
+		Input.Down(1, 500, 100);
+		Engine.Frame();
+		Input.Down(2, 1000, 200);
+		Engine.Frame();
+		Assert.All(controls, c => Assert.True(c.hasTouches));
+		Input.Up(1);
+		Input.Up(2);
+		Engine.Frame();
+		Engine.Frame();
+		Assert.Equal(new[] { false, false, true }, controls.Select(c => c.hasTouches));
 	}
 
 	// Two bots and the player; the first to finish two laps decides.
