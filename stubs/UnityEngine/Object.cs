@@ -21,8 +21,6 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad(Object o) {
 			(o as GameObject ?? ((Component)o).gameObject).kept = true;
 		}
-
-		internal Object Copy() { return (Object)MemberwiseClone(); }
 	}
 
 	public sealed class GameObject : Object {
