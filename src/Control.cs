@@ -33,12 +33,13 @@ public class Control : MonoBehaviour {
     public Priority priority;
 
     /// <summary>
-    /// Captured at construction; touch positions are flipped against this height, so a later
+    /// Captured in Awake; touch positions are flipped against this height, so a later
     /// resolution change is not reflected.
     /// </summary>
-    private int screenHeight = Screen.height;
+    private int screenHeight;
 
     protected virtual void Awake() {
+        screenHeight = Screen.height;
         fingers = new List<int>();
         touches = new List<Touch>();
     }
