@@ -118,8 +118,10 @@ public class AdsManager : MonoBehaviour {
     }
 
     void OnGUI() {
-		GUILayout.Label(interstitialRequested.ToString());
-        GUILayout.Label(AdMobAndroid.isInterstitalReady().ToString());
+		if (Debug.isDebugBuild) {
+			GUILayout.Label(interstitialRequested.ToString());
+			GUILayout.Label(AdMobAndroid.isInterstitalReady().ToString());
+		}
     }
 
 	void OnLevelWasLoaded () {

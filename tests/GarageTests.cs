@@ -36,8 +36,9 @@ public class GarageTests {
 	[Fact]
 	public void AdsComeOnWithTheInventoryAndShowWhenTheNextLevelLoads() {
 		Host.Start();
-		var output = Host.Run("wait 3\ndown 0 228 74\nup 0\n" + Host.Play + "wait 1");
+		var output = Host.Run("wait 3\ndown 0 228 74\nup 0\n" + Host.Play + "wait 1\nshow");
 		Assert.True(AdMobAndroid.bannerShown);
+		Assert.DoesNotMatch("label \"(True|False)\"", output);
 		Assert.Contains("AdMob: interstitial requested", output);
 		Assert.Contains("Store: the purchase of remove_ads was not paid", output);
 		Assert.Contains("AdMob: interstitial shown", output);

@@ -70,6 +70,8 @@ namespace UnityEngine {
 	}
 
 	public static class Debug {
+		// False, as in a release build on a player's phone.
+		public static bool isDebugBuild;
 		public static void Log(object message) { Console.WriteLine(message); }
 	}
 }
