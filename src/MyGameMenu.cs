@@ -76,10 +76,8 @@ public class MyGameMenu : MonoBehaviour {
 	}
 	
 	void InitGUI (){		
-		// screenHeight holds Screen.width and screenWidth holds Screen.height; below, screenHeight
-		// is the horizontal extent.
-		float screenHeight = Screen.width;
-		float screenWidth = Screen.height;
+		float screenWidth = Screen.width;
+		float screenHeight = Screen.height;
 		
 		// Ten percent of the shorter side, e.g. 1280x720 gives 72 and offsetX 36.
 		float size = Mathf.Min(Screen.width,Screen.height) * 0.1f;	
@@ -92,15 +90,15 @@ public class MyGameMenu : MonoBehaviour {
 		
 		// Pause sits top right and back-to-menu one button plus gap to its left: with a width of
 		// 1280 and a size of 72, x is 1172 and 1064.
-		pausePlayRect = new Rect(screenHeight - size - offsetX,offsetX,size,size);
-		backToMenuRect = new Rect(screenHeight - size*2 - offsetX*2,offsetX,size,size);
-		middleButtonRect = new Rect(screenHeight*0.35f,screenWidth*0.425f,screenHeight*0.3f,screenHeight*0.06f);
-		middleTextRect = new Rect(0,screenWidth*0.15f,screenHeight,screenWidth*0.1f);
-		middleSubTextRect = new Rect(0,screenWidth*0.25f,screenHeight,screenWidth*0.1f);
-		lapsRect = new Rect(offsetX,offsetX,screenHeight,screenWidth*0.1f);
+		pausePlayRect = new Rect(screenWidth - size - offsetX,offsetX,size,size);
+		backToMenuRect = new Rect(screenWidth - size*2 - offsetX*2,offsetX,size,size);
+		middleButtonRect = new Rect(screenWidth*0.35f,screenHeight*0.425f,screenWidth*0.3f,screenWidth*0.06f);
+		middleTextRect = new Rect(0,screenHeight*0.15f,screenWidth,screenHeight*0.1f);
+		middleSubTextRect = new Rect(0,screenHeight*0.25f,screenWidth,screenHeight*0.1f);
+		lapsRect = new Rect(offsetX,offsetX,screenWidth,screenHeight*0.1f);
 		
-		brakeRect = new Rect(offsetAccelX,screenWidth*0.7f,size*2,size*2);
-		accelRect = new Rect(screenHeight - size*1.5f - offsetAccelX, screenWidth*0.65f, size*1.5f, size*2.5f);
+		brakeRect = new Rect(offsetAccelX,screenHeight*0.7f,size*2,size*2);
+		accelRect = new Rect(screenWidth - size*1.5f - offsetAccelX, screenHeight*0.65f, size*1.5f, size*2.5f);
 		accelButton.ControlRect = accelRect;
 		brakeButton.ControlRect = brakeRect;
 		
@@ -109,8 +107,8 @@ public class MyGameMenu : MonoBehaviour {
 		EnergyBarRenderer speedometerRenderer = speedometer.GetComponent<EnergyBarRenderer>();
 		EnergyBarSequenceRenderer speedometerSequenceRenderer = speedometer.GetComponentInChildren<EnergyBarSequenceRenderer>();
 		
-		Vector2 speedometerPos = new Vector2(screenHeight*0.575f, screenWidth*0.775f);
-		Vector2 tachometerPos = new Vector2(screenHeight*0.4f, screenWidth*0.815f);		
+		Vector2 speedometerPos = new Vector2(screenWidth*0.575f, screenHeight*0.775f);
+		Vector2 tachometerPos = new Vector2(screenWidth*0.4f, screenHeight*0.815f);		
 		
 		float meterSize = size * 3.0f;
 		speedometerRenderer.size = new Vector2(meterSize,meterSize);

@@ -47,8 +47,8 @@ public class MyMenu : MonoBehaviour {
 	}
 	
 	void initGUI(){
-		float screenH = Screen.width;
-		float screenW = Screen.height;
+		float screenW = Screen.width;
+		float screenH = Screen.height;
 		
 		float disableAdsSize = Screen.width*0.3f;
 		float buttonSize = Screen.width*0.06f;
@@ -56,9 +56,9 @@ public class MyMenu : MonoBehaviour {
 		float carFrameWidth = Screen.width*0.05f;
 		float carFrameHeight = Screen.height*0.05f;
 		
-		playRect = new Rect(screenH*0.35f,screenW*0.7f,screenH*0.3f,screenH*0.06f);
-		lockRect = new Rect(screenH*0.35f,screenW*0.15f,screenH*0.3f,screenW*0.4f);
-		carPriceRect = new Rect(0,screenW*0.55f,screenH,screenW*0.1f);
+		playRect = new Rect(screenW*0.35f,screenH*0.7f,screenW*0.3f,screenW*0.06f);
+		lockRect = new Rect(screenW*0.35f,screenH*0.15f,screenW*0.3f,screenH*0.4f);
+		carPriceRect = new Rect(0,screenH*0.55f,screenW,screenH*0.1f);
 		disableAdsRect = new Rect(carFrameHeight,carFrameHeight,disableAdsSize,buttonSize);
 	}
 	
