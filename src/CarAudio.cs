@@ -42,13 +42,13 @@ public class CarAudio : MonoBehaviour
 		if(engineSource.isPlaying)
 		{
 			//Store pitch
-			float vol = CE.CurrentGear >= 2 ? 0.5f + Mathf.Abs(CE.RPM) : 0.5f + Mathf.Abs(CE.RelativeEnginePower);
+			float pitch = CE.CurrentGear >= 2 ? 0.5f + Mathf.Abs(CE.RPM) : 0.5f + Mathf.Abs(CE.RelativeEnginePower);
 			
 			//Clamp pitch
-			vol = Mathf.Clamp(vol, -2.5f, 2.5f);
+			pitch = Mathf.Clamp(pitch, -2.5f, 2.5f);
 			
 			//Apply pitch to source
-			engineSource.pitch = vol;
+			engineSource.pitch = pitch;
 		}
 	}
 	
