@@ -92,11 +92,10 @@ public class Control : MonoBehaviour {
     }
 
     protected Vector2 GetTouchPosition(int i) {
-        Touch touch = touches[i];
-        Vector2 ret = touch.position;
+        Vector2 position = touches[i].position;
         // Converts from bottom-left touch space to top-left space so it matches ControlRect, e.g.
         // y 100 on a 1080-high screen becomes 980.
-        return new Vector2(ret.x, screenHeight - touches[i].position.y);
+        return new Vector2(position.x, screenHeight - position.y);
     }
 
     protected Vector2 GetRelativeTouchPosition(int i) {

@@ -68,10 +68,9 @@ public class TouchController : MonoBehaviour {
     }
 
     private void AddTouch(Touch touch) {
-        Vector2 convertedPos;
-        var pos = touch.position;
+        Vector2 pos = touch.position;
         // Same bottom-to-top flip as Control, so the point compares with ControlRect.
-        convertedPos = new Vector2(pos.x, screenHeight - touch.position.y);
+        Vector2 convertedPos = new Vector2(pos.x, screenHeight - pos.y);
         for (int i = 0; i < controls.Count; i++) {
             if (controls[i].ControlRect.Contains(convertedPos)) {
                 controls[i].AddFinger(touch.fingerId);
