@@ -31,7 +31,7 @@ public class AdsManager : MonoBehaviour {
 	public bool useAdBuddiz;
 	public bool useAdMob;
 	private bool adBuddizEnabled;
-	private bool AdMobEnabled;
+	private bool adMobEnabled;
 	
 	void EnableAdbuddiz() {
 		if (useAdBuddiz) {
@@ -47,13 +47,13 @@ public class AdsManager : MonoBehaviour {
 		if (useAdMob) {
             // Creates a new banner on each call, so repeated EnableAds calls repeat the request.
             AdMobAndroid.createBanner(BottomSmartBannerID, AdMobAndroidAd.smartBanner, AdMobAdPlacement.BottomCenter);
-			AdMobEnabled = true;
+			adMobEnabled = true;
 		}
 	}
 
 	void DisableAdMob() {
         AdMobAndroid.destroyBanner();
-		AdMobEnabled = false;
+		adMobEnabled = false;
 	}
 
 	[SerializeField]
