@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class CarAI : CarEngine
 {
 
@@ -12,7 +14,7 @@ public class CarAI : CarEngine
     private int pnp;
 
     //navpoints transforms
-    private UnityEngine.Transform[] navPoints;
+    private Transform[] navPoints;
 
     private float stayTimer;
     public float stayTime = 3.0f;
@@ -45,11 +47,11 @@ public class CarAI : CarEngine
 
             var localTarget = transform.InverseTransformPoint(navPoints[cnp].position);
 
-            var targetAngle = UnityEngine.Mathf.Atan2(localTarget.x, localTarget.z) * UnityEngine.Mathf.Rad2Deg;
+            var targetAngle = Mathf.Atan2(localTarget.x, localTarget.z) * Mathf.Rad2Deg;
 
-            if (UnityEngine.Mathf.Abs(targetAngle) > 10.0f)
+            if (Mathf.Abs(targetAngle) > 10.0f)
             {
-                steer = UnityEngine.Mathf.Sign(targetAngle);
+                steer = Mathf.Sign(targetAngle);
             }
             else
             {
@@ -58,7 +60,7 @@ public class CarAI : CarEngine
                 steer = targetAngle * 0.1f;
             }
 
-            if (UnityEngine.Vector3.Distance(tform.position, navPoints[cnp].position) < 5.0f)
+            if (Vector3.Distance(tform.position, navPoints[cnp].position) < 5.0f)
             {
                 // The waypoint just reached becomes the spot the car is put back on.
                 pnp = cnp;
@@ -78,7 +80,7 @@ public class CarAI : CarEngine
         // Squared speed under 2 means below about 1.41 units per second.
         if (rbody.velocity.sqrMagnitude < 2.0f)
         {
-            stayTimer += UnityEngine.Time.deltaTime;
+            stayTimer += Time.deltaTime;
         }
         else
         {
@@ -94,10 +96,10 @@ public class CarAI : CarEngine
     //return the car to nav point
     public void ReturnToNavPoint()
     {
-        rbody.angularVelocity = UnityEngine.Vector3.zero;
-        rbody.velocity = UnityEngine.Vector3.zero;
+        rbody.angularVelocity = Vector3.zero;
+        rbody.velocity = Vector3.zero;
         currentEnginePower = 0;
-        tform.rotation = UnityEngine.Quaternion.identity;
+        tform.rotation = Quaternion.identity;
         tform.position = navPoints[pnp].position;
         // Runs after the position change so the car faces the next waypoint from where it was
         // placed.
@@ -110,7 +112,7 @@ public class CarAI : CarEngine
         base.FixedUpdate();
     }
 
-    private void OnTriggerEnter(UnityEngine.Collider col)
+    private void OnTriggerEnter(Collider col)
     {
 
         var localVel = tform.InverseTransformDirection(rbody.velocity);
@@ -127,7 +129,7 @@ public class CarAI : CarEngine
         }
     }
 
-    private void OnTriggerStay(UnityEngine.Collider col)
+    private void OnTriggerStay(Collider col)
     {
 
         var localVel = tform.InverseTransformDirection(rbody.velocity);
@@ -139,7 +141,7 @@ public class CarAI : CarEngine
         }
     }
 
-    private void OnTriggerExit(UnityEngine.Collider col)
+    private void OnTriggerExit(Collider col)
     {
 
         if (col.tag == "Stop")
